@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SelfDestroy : MonoBehaviour {
+    public void Suicide() {
+        Destroy(gameObject);
+    }
+}
