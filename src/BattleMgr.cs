@@ -240,12 +240,19 @@ public class BattleMgr : MonoBehaviour {
       List<Character> targets = targetMgr.Decide(actor, Ally(actor, false), true);
       //スキル使用
       yield return Attack(actor, targets, true);
+      var statusEffectMgr = GetComponent<StatusEffectManager>();
+      if (actor.activeSkill.buffCategory == StatusEffect.Category.STUN) {
+        targets.Where(t => t.IsAlive).ToList().ForEach(t => statusEffectMgr.AddEffect(t, actor.activeSkill));
+      } else if (actor.activeSkill.buffCategory != StatusEffect.Category.NONE) {
+        Ally(actor).Where(a => a.IsAlive).ToList().ForEach(a => statusEffectMgr.AddEffect(a, actor.activeSkill));
+      }
     } else {
 			actor.morale++;
 			//即相手に攻撃
       List<Character> targets = targetMgr.Decide(actor, Ally(actor, false));
       yield return Attack(actor, targets);
     }
+    GetComponent<StatusEffectManager>().Act(actor);
     
 
     if (IsAllDeadPlayers()) {
@@ -368,6 +375,7 @@ public class BattleMgr : MonoBehaviour {
     c.CurrentHP = c.TotalHP;
     c.ChangeHpbar();
     c.morale = 1;
+    GetComponent<StatusEffectManager>().Remove(c);
   }
   
   void InitPlayer() {

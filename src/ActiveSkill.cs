@@ -1,0 +1,21 @@
+using Google2u;
+
+public class ActiveSkill {
+    public int ID { get; set; }
+    public string Name { get; set; }
+    public float Value { get; set; }
+    public int ActiveTurn { get; set; }
+    public TargetMgr.Range Range { get; set; }
+    public StatusEffect.Category buffCategory;
+    public int EffectTurn { get; set; }
+
+    public ActiveSkill(ActiveSkillDBRow r) {
+        ID = r._skillId;
+        Name = LocalizeMgr.instance.IsJP ? r._name : r._nameEn;
+        Value = r._value;
+        ActiveTurn = r._activeTurn;
+        Range = TargetMgr.ConvertRange(r._range);
+        buffCategory = (StatusEffect.Category)r._buffType;
+        EffectTurn = r._effectTurn;
+    }
+}
