@@ -21,12 +21,15 @@ public abstract class Character {
     public List<StatusEffect> statusEffects = new List<StatusEffect>();
 
     public virtual int TotalHP { get { return HP; } }
-    public virtual int TotalATK { get { return ATK; } }
-    public virtual int TotalDEF { get { return DEF; } }
-    public virtual float TotalGuard { get { return 0f; } }
-    public virtual float TotalEvade { get { return 0f; } }
-    public virtual float TotalCritPercent { get { return 0.1f; } }
-    public virtual float TotalCritDmg { get { return 2f; } }
+    public virtual int TotalATK { get { return (int)(ATK * (1 + Buff(StatusEffect.Category.ATK))); } }
+    public virtual int TotalDEF { get { return (int)(DEF * (1 + Buff(StatusEffect.Category.DEF))); } }
+    public virtual float TotalGuard { get { return Buff(StatusEffect.Category.GUARD); } }
+    public virtual float TotalEvade { get { return Buff(StatusEffect.Category.EVADE); } }
+    public virtual float TotalCritPercent { get { return 0.1f + Buff(StatusEffect.Category.CRITPERCENT); } }
+    public virtual float TotalCritDmg { get { return 2f + Buff(StatusEffect.Category.CRITDMG); } }
+    float Buff(StatusEffect.Category category) {
+        return statusEffects.Where(s => s.category == category).Sum(s => s.Value);
+    }
     public abstract bool IsPlayer { get; }
     public abstract Sprite GetSprite { get; }
     public abstract string NameWithColor { get; }

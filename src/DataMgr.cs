@@ -86,15 +86,17 @@ public class DataMgr : MonoBehaviour {
 
     //セーブが無ければfalse(新規ゲーム)
     public bool Load() {
+        InventoryManager inventory = GM.inventoryManager;
+        //ダイヤは最初の戦闘が終わる前にも保存される
+        inventory.diamond = Load(DIAMOND, 0);
+        GM.purchasedOneTimeDia = Load(ONETIMEDIA, false);
         if (!ES2.Exists(PLAYERS)) {
             return false;
         }
-        InventoryManager inventory = GM.inventoryManager;
         PlaceManager placeMgr = GM.placeManager;
         //装備より先にプレイヤー
         GM.playerManager.players = ES2.LoadList<Player>(PLAYERS);
         inventory.money = Load(MONEY, 0);
-        inventory.diamond = Load(DIAMOND, 0);
         inventory.enhanceStoneNum = Load(ENHANCE, 0);
         BattleMgr.instance.currentPlace = placeMgr.FindById(Load(PLACE, 0));
         placeMgr.clearedPlaceIds = new HashSet<int>(LoadList<int>(CLEARPLACE));
@@ -110,7 +112,6 @@ public class DataMgr : MonoBehaviour {
         if (ES2.Exists(REBIRTH)) {
             GM.rebirthManager.Load(ES2.LoadList<int>(REBIRTH));
         }
-        GM.purchasedOneTimeDia = Load(ONETIMEDIA, false);
         return true;
     }
 

@@ -246,10 +246,11 @@ namespace UnityEngine {
         public void SetActive(bool value) {
             if (active == value) return;
             active = value;
+            var shown = GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => (t, t.text)).ToList();
             Host.Sync(Tree().SelectMany(g => g.comps));
-            // Showing an object shows the texts it carries.
+            // Showing an object shows the texts it carries (those set meanwhile printed already).
             if (value && activeInHierarchy && !IsPrefab)
-                foreach (var t in GetComponentsInChildren<UnityEngine.UI.Text>()) if (t.text != "") Console.WriteLine(t.name + ": " + t.text);
+                foreach (var (t, s) in shown) if (s != "" && t.text == s && t) Console.WriteLine(t.name + ": " + s);
         }
 
         // As in Unity, the object searched from counts even when it is inactive itself.

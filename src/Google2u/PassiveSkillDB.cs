@@ -151,7 +151,7 @@ public class PassiveSkillDB: Google2uComponentBase, IGoogle2uDB
 		{
 			ret = Rows[(int)in_RowID];
 		}
-		catch( System.Collections.Generic.KeyNotFoundException err)
+		catch( System.ArgumentOutOfRangeException err)
 		{
 			Debug.LogError( System.String.Format("{0}{1}", in_RowID , " not found: " + err.Message ) );
 		}
@@ -165,7 +165,7 @@ public class PassiveSkillDB: Google2uComponentBase, IGoogle2uDB
 		{
 			ret = Rows[(int)in_RowID];
 		}
-		catch( System.Collections.Generic.KeyNotFoundException err)
+		catch( System.ArgumentOutOfRangeException err)
 		{
 			Debug.LogError( System.String.Format("{0}{1}", in_RowID , " not found: " + err.Message ) );
 		}
