@@ -16,11 +16,6 @@ namespace DG.Tweening {
 
         // advances by dt; returns the time left over once complete, else -1
         internal abstract float Step(float dt);
-
-        public void Kill(bool complete = false) {
-            if (complete && !dead) Step(1e9f);
-            dead = true;
-        }
     }
 
     public class Tweener : Tween {

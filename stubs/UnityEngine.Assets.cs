@@ -38,7 +38,6 @@ namespace UnityEngine {
         }
 
         public static T Load<T>(string path) where T : Object { return Assets(path, false).OfType<T>().FirstOrDefault(); }
-        public static Object Load(string path) { return Load<Object>(path); }
         public static T[] LoadAll<T>(string path) where T : Object { return Assets(path, true).OfType<T>().ToArray(); }
         public static Object[] LoadAll(string path) { return LoadAll<Object>(path); }
     }
@@ -48,7 +47,6 @@ namespace UnityEngine {
         public int samples { get; private set; }
         public int channels { get; private set; }
         public int frequency { get; private set; }
-        public float length { get { return (float)samples / frequency; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) {
             return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, data = new float[lengthSamples * channels] };

@@ -11,8 +11,6 @@ namespace UnityEngine.Events {
     public class UnityEvent {
         List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (var c in calls.ToArray()) c(); }
         internal UnityEvent Copy() { return new UnityEvent { calls = new List<UnityAction>(calls) }; }
     }
@@ -22,8 +20,7 @@ namespace UnityEngine.EventSystems {
     public class EventSystem : MonoBehaviour { }
 
     public class PointerEventData {
-        public EventSystem eventSystem;
-        public PointerEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
+        public PointerEventData(EventSystem eventSystem) { }
     }
 
     public interface IPointerClickHandler {

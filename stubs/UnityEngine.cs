@@ -173,16 +173,13 @@ namespace UnityEngine {
 
         public static void Destroy(Object o, float t) { Host.later.Add((Host.now + t, o)); }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
-
         // deep copy: objects, children and components; serialized fields copied, references inside the original remapped
-        public static T Instantiate<T>(T original, Transform parent) where T : Object {
+        public static T Instantiate<T>(T original) where T : Object {
             var map = new Dictionary<Object, Object>();
             var src = original as GameObject ?? (original as Component).go;
             var copy = Clone(src, map);
             foreach (var p in map) if (p.Key is Component c) Copy(c, p.Value, map);
             copy.name = src.name + "(Clone)";
-            if (parent != null) copy.transform.Attach(parent);
             Host.Sync(copy.Tree().SelectMany(g => g.comps));
             return (T)map[original];
         }
@@ -279,7 +276,6 @@ namespace UnityEngine {
             return Tree().Where(g => includeInactive || g.ActiveUnder(this)).SelectMany(g => g.comps.OfType<T>()).ToArray();
         }
 
-        public static GameObject Find(string name) { return Host.Find(name); }
         public static GameObject[] FindGameObjectsWithTag(string tag) {
             return Host.objects.Where(g => g.tag == tag && g.activeInHierarchy && !g.IsPrefab).ToArray();
         }
@@ -307,8 +303,6 @@ namespace UnityEngine {
             set { localPosition = value - (p?.position ?? Vector3.zero); }
         }
         public int childCount { get { return kids.Count; } }
-        public Transform GetChild(int index) { return kids[index]; }
-        public Transform Find(string n) { return kids.FirstOrDefault(k => k.name == n); }
         public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform parent, bool worldPositionStays = true) {
@@ -377,12 +371,7 @@ namespace UnityEngine {
     public struct Vector2 {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
     }
 
     [Serializable]
@@ -394,8 +383,6 @@ namespace UnityEngine {
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 
     [Serializable]
@@ -403,14 +390,7 @@ namespace UnityEngine {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color red { get { return new Color(1, 0, 0); } }
-        public static Color green { get { return new Color(0, 1, 0); } }
-        public static Color blue { get { return new Color(0, 0, 1); } }
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
-        public static Color gray { get { return new Color(.5f, .5f, .5f); } }
-        public static Color yellow { get { return new Color(1, .92f, .016f); } }
-        public static Color cyan { get { return new Color(0, 1, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color Lerp(Color x, Color y, float t) {
             t = Mathf.Clamp01(t);
             return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
@@ -418,19 +398,12 @@ namespace UnityEngine {
     }
 
     public static class Mathf {
-        public const float PI = (float)Math.PI;
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static int Min(int a, int b) { return Math.Min(a, b); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static int Abs(int v) { return Math.Abs(v); }
-        public static float Abs(float v) { return Math.Abs(v); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
@@ -475,15 +448,10 @@ namespace UnityEngine {
     }
 
     [Serializable]
-    public class RectOffset { public int left, right, top, bottom; }
+    public class RectOffset { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
-    }
 }
