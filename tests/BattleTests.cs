@@ -11,7 +11,6 @@ public class BattleTests : GameTest {
     static InventoryManager Inv => Game.inventoryManager;
     static List<Enemy> Enemies => (List<Enemy>)typeof(BattleMgr).GetField("enemies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Bm);
     static List<BattleResult> Results => Bm.battleResultMgr.battleResults.ToList();
-    string Screen => screen.ToString();
     static Transform Icons(Character c) => c.go.GetComponent<CharacterScr>().overlayPanel.GetComponent<OverLayPanel>().statusEffectContainer.transform;
 
     static void LoadWithToughEnemies(int atk, int def) {

@@ -30,6 +30,7 @@ public abstract class GameTest : IDisposable {
     }
 
     protected static GameManager Game => GameManager.instance;
+    protected string Screen => screen.ToString();
 
     public void Dispose() {
         Host.UnloadScene();

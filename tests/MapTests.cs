@@ -32,7 +32,7 @@ public class MapTests : GameTest {
         StartStrong();
         var bm = BattleMgr.instance;
         Assert.True(Host.Tap("BossButton"));
-        Assert.Contains("PopupNext: Boss waiting", screen.ToString());
+        Assert.Contains("PopupNext: Boss waiting", Screen);
         for (int i = 0; i < 400 && !bm.bossAppearPanel.activeSelf; i++) Host.Frame();
         var foes = (List<Enemy>)typeof(BattleMgr).GetField("enemies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bm);
         Assert.Equal(new[] { "Goblin King@5", "Slime@4", "Slime@6" }, foes.Select(e => e.Name + "@" + e.Position));
@@ -41,7 +41,7 @@ public class MapTests : GameTest {
         Assert.Contains(1, Game.placeManager.clearedPlaceIds);
         Assert.Equal(8, bm.currentPlace.ID);
         Assert.Equal(3, Game.inventoryManager.diamond);
-        string s = screen.ToString();
+        string s = Screen;
         Assert.Contains("Notice: Moved to:Cave", s);
         Assert.Contains("Notice: First Kill Bonus. Get Diamond:3", s);
         Assert.True(Host.Find("Place_1").GetComponent<MapIconTgl>().cleared.activeSelf);
@@ -64,7 +64,7 @@ public class MapTests : GameTest {
         Assert.Contains(1, Game.placeManager.clearedPlaceIds);
         Assert.Equal(8, BattleMgr.instance.currentPlace.ID);
         Assert.Equal(3, Game.inventoryManager.diamond);
-        string s = screen.ToString();
+        string s = Screen;
         Assert.Equal(2, Count(s, "Notice: Moved to:Cave"));
         Assert.Equal(1, Count(s, "First Kill Bonus"));
     }
@@ -78,7 +78,7 @@ public class MapTests : GameTest {
         Game.placeManager.clearedPlaceIds.Remove(placeId);
         Fight(placeId);
         Assert.Contains(placeId, Game.placeManager.clearedPlaceIds);
-        string s = screen.ToString();
+        string s = Screen;
         if (placeId == 30) {
             Assert.Equal(31, BattleMgr.instance.currentPlace.ID);
             Assert.NotNull(Host.Find("PermanentNotice"));
@@ -97,7 +97,7 @@ public class MapTests : GameTest {
             Assert.Null(Host.Find("Confirmation"));
             Game.placeManager.clearedPlaceIds.Remove(8);
             Fight(8);
-            Assert.Equal(1, Count(screen.ToString(), "Rate this game now?"));
+            Assert.Equal(1, Count(Screen, "Rate this game now?"));
         }
     }
 
@@ -109,7 +109,7 @@ public class MapTests : GameTest {
         Assert.True(Host.Find("Place_1").GetComponent<MapIconTgl>().current.activeSelf);
         Assert.False(Host.Find("Place_1").GetComponent<MapIconTgl>().cleared.activeSelf);
         Assert.True(Host.Tap("Place_8"));
-        Assert.Contains("Notice: Defeat the boss of the previous place first", screen.ToString());
+        Assert.Contains("Notice: Defeat the boss of the previous place first", Screen);
         Assert.Equal(1, BattleMgr.instance.currentPlace.ID);
         Game.placeManager.clearedPlaceIds.Add(1);
         Assert.True(Host.Tap("Place_30"));
@@ -117,7 +117,7 @@ public class MapTests : GameTest {
         Assert.True(Host.Tap("Place_8"));
         Host.Run(10);
         Assert.Equal(8, BattleMgr.instance.currentPlace.ID);
-        Assert.Contains("♪ dungeon", screen.ToString());
+        Assert.Contains("♪ dungeon", Screen);
         Assert.Equal("Cave", BattleMgr.instance.placeName.text);
         Assert.True(Host.Find("Place_8").GetComponent<MapIconTgl>().current.activeSelf);
         Assert.False(Host.Find("Place_1").GetComponent<MapIconTgl>().current.activeSelf);
@@ -133,7 +133,7 @@ public class MapTests : GameTest {
         Host.Tap("MenuMap");
         Assert.True(Host.Tap("Place_2"));
         Assert.Equal(1, BattleMgr.instance.currentPlace.ID);
-        string s = screen.ToString();
+        string s = Screen;
         Assert.Contains("HireName: Mage 100", s);
         Assert.Contains("EquipName: Bronze Sword\nEquipStats: HP:0 ATK:3 DEF:0\nEquipPrice: 50", s.Replace("\r", ""));
         Assert.NotNull(Host.Find("Buy_10"));
@@ -147,7 +147,7 @@ public class MapTests : GameTest {
         Assert.DoesNotContain(mage, Game.playerManager.Party());
         Assert.Equal(n + 1, Game.inventoryManager.equips.Count);
         Assert.Equal(1, Game.inventoryManager.equips.Last().ID);
-        s = screen.ToString();
+        s = Screen;
         Assert.Contains("Notice: Mage joined", s);
         Assert.Contains("Notice: Bought Bronze Sword", s);
         Assert.Contains("Money: " + m, s);
@@ -171,14 +171,14 @@ public class MapTests : GameTest {
         Assert.True(Host.Tap("Hire_2"));
         Assert.Equal(199, inv.money);
         Assert.Equal(1, Game.playerManager.players.Count(p => p.ID == 2));
-        Assert.Contains("Notice: Already hired", screen.ToString());
+        Assert.Contains("Notice: Already hired", Screen);
         Assert.True(Host.Tap("Buy_10"));
         Assert.Equal(199, inv.money);
-        Assert.Equal(2, Count(screen.ToString(), "Notice: Not enough money"));
+        Assert.Equal(2, Count(Screen, "Notice: Not enough money"));
         while (inv.equips.Count < 200) inv.AddEquip(new Equip(Game.generalDB.FindEquipById(2), Item.Rarity.Normal, null));
         Assert.True(Host.Tap("Buy_1"));
         Assert.Equal(199, inv.money);
         Assert.Equal(200, inv.equips.Count);
-        Assert.Contains("Notice: Inventory is full", screen.ToString());
+        Assert.Contains("Notice: Inventory is full", Screen);
     }
 }

@@ -38,8 +38,8 @@ public class PartyTests : GameTest {
         var axe = Add(9, Item.Rarity.Poor);
         Tap("MenuItem");
         Assert.Equal(new[] { axe, cap, sword }, Rows("Equip_"));
-        Assert.Contains("EquipName: Iron Axe", screen.ToString());
-        Assert.Contains("EquipPrice: 150", screen.ToString());
+        Assert.Contains("EquipName: Iron Axe", Screen);
+        Assert.Contains("EquipPrice: 150", Screen);
         Tap("Cat_Weapon");
         Assert.Equal(new[] { axe, sword }, Rows("Equip_"));
         Tap("Sort_Rare");
@@ -78,7 +78,7 @@ public class PartyTests : GameTest {
         Add(8);
         Tap("MenuStatus");
         Tap("PlayerTgl_1");
-        string s = screen.ToString();
+        string s = Screen;
         Assert.Contains("StatusLv: Lv " + Hero.Level, s);
         Assert.Contains("StatusJob: Job Fighter", s);
         Assert.Contains("StatusStats: HP " + Hero.TotalHP + " ATK " + Hero.TotalATK, s);
@@ -89,7 +89,7 @@ public class PartyTests : GameTest {
         Inv.Equip(Hero, iron, Player.BodyParts.RightHand);
         Tap("PlayerTgl_1");
         Assert.True(Hero.TotalATK > atk);
-        Assert.Contains("StatusStats: HP " + Hero.TotalHP + " ATK " + Hero.TotalATK + " DEF", screen.ToString());
+        Assert.Contains("StatusStats: HP " + Hero.TotalHP + " ATK " + Hero.TotalATK + " DEF", Screen);
     }
 
     // The wearable filter follows the job's categories and the body part; optionally leaves out worn ones.
@@ -143,7 +143,7 @@ public class PartyTests : GameTest {
         Tap("Formation_5");
         Assert.Equal(5, mage.Position);
         Assert.Equal(new[] { Hero, mage }, Pm.Party());
-        string s = screen.ToString();
+        string s = Screen;
         Assert.Contains("FormationName_5: Mage", s);
         Assert.Contains("Power: Power " + Pm.PartyStrength.WithComma(), s);
         for (int t = 0; t < 120 && mage.BattlePosition != 5; t += 5) Host.Run(5);
@@ -167,7 +167,7 @@ public class PartyTests : GameTest {
         Assert.Equal(-1, Hero.Position);
         Tap("Formation_1");
         Assert.Equal(1, mage.Position);
-        Assert.Contains("The party cannot be empty", screen.ToString());
+        Assert.Contains("The party cannot be empty", Screen);
         Tap("Formation_4");
         Assert.Single(Pm.Party());
     }

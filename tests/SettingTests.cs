@@ -7,7 +7,7 @@ public class SettingTests : GameTest {
     static RebirthManager RM => Game.rebirthManager;
     static PlayerManager PM => Game.playerManager;
     static LocalizeMgr L => LocalizeMgr.instance;
-    string Out => screen.ToString();
+    string Out => Screen;
 
     void Tap(params string[] names) {
         foreach (var n in names) {

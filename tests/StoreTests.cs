@@ -4,7 +4,6 @@ using Xunit;
 
 public class StoreTests : GameTest {
     static InventoryManager Inv => Game.inventoryManager;
-    string Screen => screen.ToString();
 
     // Ad: tap hides the button and saves the view time; OK plays the ad, +1 diamond saved; 15 minutes' wait.
     [Fact]
