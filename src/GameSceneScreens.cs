@@ -17,11 +17,11 @@ public static partial class GameScene {
         icon.cleared.SetActive(false);
         icon.current.SetActive(false);
         Make<Text>("PlaceLabel", icon.gameObject);
-        mc.iconPrefab = Prefab(icon);
+        mc.iconPrefab = MakePrefab(icon.gameObject);
         var hire = Make<HirePlayerSelectTgl>("HireRow");
         hire.img = MakeImage("Img", hire.gameObject);
         Make<Text>("HireName", hire.gameObject);
-        mc.hirePrefab = Prefab(hire);
+        mc.hirePrefab = MakePrefab(hire.gameObject);
         var buy = EquipRow("BuyRow");
         var buyTgl = buy.AddComponent<HirePlayerSelectTgl>();
         buyTgl.kind = HirePlayerSelectTgl.Kind.Equip;
@@ -45,7 +45,7 @@ public static partial class GameScene {
         pt.img = MakeImage("Img", pt.gameObject);
         pt.partyBG = Make("PartyBG", pt.gameObject);
         Make<Text>("PlayerName", pt.gameObject);
-        sc.playerPrefab = Prefab(pt);
+        sc.playerPrefab = MakePrefab(pt.gameObject);
         sc.nameTxt = Make<Text>("StatusName", st);
         sc.lvTxt = Make<Text>("StatusLv", st);
         sc.jobTxt = Make<Text>("StatusJob", st);
@@ -68,7 +68,7 @@ public static partial class GameScene {
         fp.img = MakeImage("Img", fp.gameObject);
         fp.isParty = Make("IsParty", fp.gameObject);
         Make<Text>("FormationPlayerName", fp.gameObject);
-        fc.playerPrefab = Prefab(fp);
+        fc.playerPrefab = MakePrefab(fp.gameObject);
         fc.power = Make<Text>("Power", fm);
 
         var se = MakeScreen("SettingScreen", canvas);
@@ -92,18 +92,13 @@ public static partial class GameScene {
         return s;
     }
 
-    static GameObject Prefab(Component c) {
-        Host.MarkPrefab(c.gameObject);
-        return c.gameObject;
-    }
-
     static GameObject EquipRow(string name) {
         var r = Make<PurchasableTgl>(name);
         r.img = MakeImage("Img", r.gameObject);
         r.nameTxt = Make<Text>("EquipName", r.gameObject);
         r.stats = Make<Text>("EquipStats", r.gameObject);
         r.price = Make<Text>("EquipPrice", r.gameObject);
-        return Prefab(r);
+        return MakePrefab(r.gameObject);
     }
 
     static void SortTgls(string prefix, GameObject parent) {

@@ -19,10 +19,6 @@ public static class ES2 {
         return File.Exists(PathOf(key));
     }
 
-    public static void Delete(string key) {
-        File.Delete(PathOf(key));
-    }
-
     public static void Save<T>(T value, string key) {
         using (var w = new BinaryWriter(File.Create(PathOf(key)))) {
             new ES2Writer(w).Write(value);
