@@ -228,7 +228,7 @@ public class BattleMgr : MonoBehaviour {
       }
       else
       {
-        log.Push(actor.NameWithColor + "has stunned");
+        log.Push(actor.NameWithColor + " has stunned");
       }
       yield return null;
 
@@ -624,6 +624,7 @@ public class BattleMgr : MonoBehaviour {
     seq.AppendCallback(() => {
       Init();
     });
+    seq.SetId(this);
 
     //戦闘情報保存
     DataMgr.instance.SaveBattleInfo();
@@ -691,6 +692,7 @@ public class BattleMgr : MonoBehaviour {
 
   public void Stop() {
     StopAllCoroutines();
+    DOTween.Kill(this);
     currentState = BattleStates.WAIT;
   }
 

@@ -12,8 +12,8 @@ public static partial class GameScene {
         mc.iconParent = Make("PlaceList", map);
         mc.listParent = Make("ShopList", map);
         var icon = Make<MapIconTgl>("MapIcon");
-        icon.cleared = Make("cleared", icon.gameObject);
-        icon.current = Make("current", icon.gameObject);
+        icon.cleared = MakeText("Cleared", icon.gameObject).gameObject;
+        icon.current = MakeText("Current", icon.gameObject).gameObject;
         icon.cleared.SetActive(false);
         icon.current.SetActive(false);
         Make<Text>("PlaceLabel", icon.gameObject);
@@ -53,6 +53,8 @@ public static partial class GameScene {
         SortTgls("StatusSort_", st);
         sc.equipParent = Make("StatusEquipList", st);
         sc.rowPrefab = row;
+        MakeText("EquipLabel", MakeButton("Equip", st, () => StatusCtr.instance.TapEquip()).gameObject).gameObject.AddComponent<TextLocalizer>().id = "EQUIP";
+        MakeText("RemoveLabel", MakeButton("Remove", st, () => StatusCtr.instance.TapRemove()).gameObject).gameObject.AddComponent<TextLocalizer>().id = "EQUIP_REMOVE";
 
         var fm = MakeScreen("FormationScreen", canvas);
         var fc = fm.AddComponent<FormationCtr>();

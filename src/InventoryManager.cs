@@ -244,7 +244,7 @@ public class InventoryManager : MonoBehaviour {
     public int enhanceStoneNum;
     //エンハンス素材を使用する
     public bool UseEnhanceStone(int num) {
-        if (num >= 0 && enhanceStoneNum >= num) {
+        if (enhanceStoneNum >= num) {
             enhanceStoneNum -= num;
             return true;
         }

@@ -16,7 +16,10 @@ public class MapCtr : MonoBehaviour {
         instance = this;
     }
 
+    //開くたびにアイコンを作り直す(転生でクリア済みが消える)
     void OnEnable() {
+        icons.ForEach(i => Destroy(i.gameObject));
+        icons.Clear();
         Show();
     }
 
@@ -27,7 +30,9 @@ public class MapCtr : MonoBehaviour {
                 var go = GameScene.Row(iconPrefab, iconParent, "Place_" + r._placeId);
                 var icon = go.GetComponent<MapIconTgl>();
                 icon.placeId = r._placeId;
-                go.GetComponentInChildren<Text>().text = GameManager.instance.placeManager.FindById(r._placeId).Name;
+                foreach (var t in go.GetComponentsInChildren<Text>(true)) {
+                    t.text = GameManager.instance.placeManager.FindById(r._placeId).Name;
+                }
                 icons.Add(icon);
             }
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,8 +30,15 @@ public class SettingCtr : MonoBehaviour {
     }
 
     public void TapRebirth() {
-        if (GameManager.instance.rebirthManager.Rebirth()) {
+        var gm = GameManager.instance;
+        if (gm.rebirthManager.Rebirth()) {
             DataMgr.instance.SaveRebirth();
+            //クリア済みの場所をやり直す(初撃破は残す)
+            gm.placeManager.clearedPlaceIds.Clear();
+            DataMgr.instance.SaveClearPlace();
+            BattleMgr.instance.Stop();
+            BattleMgr.instance.SetPlace(gm.placeManager.FindById(gm.generalDB.placeDB.Rows.First(r => !r._isTown)._placeId));
+            BattleMgr.instance.Init();
             Refresh();
         }
     }

@@ -14,6 +14,7 @@ public class StatusCtr : MonoBehaviour {
     public Text jobTxt;
     public Text statsTxt;
     Player selected;
+    Equip chosen;
     List<GameObject> players = new List<GameObject>();
     List<GameObject> equips = new List<GameObject>();
 
@@ -33,8 +34,14 @@ public class StatusCtr : MonoBehaviour {
     }
 
     public void TapPlayer(Player p) {
-        var L = LocalizeMgr.instance;
         selected = p;
+        chosen = null;
+        Show();
+    }
+
+    void Show() {
+        var L = LocalizeMgr.instance;
+        var p = selected;
         nameTxt.text = p.NameWithColor;
         lvTxt.text = "Lv " + p.Level;
         jobTxt.text = L.Get("STATUS_JOB") + " " + p.job.Name;
@@ -55,8 +62,28 @@ public class StatusCtr : MonoBehaviour {
         int n = 0;
         for (var part = Player.BodyParts.RightHand; part < Player.BodyParts.Unknown; part++) {
             foreach (var e in inv.FindEquips(inv.EquippablePlayerFromBodyParts(part, selected), selectedSortType, (Item.Kind)part)) {
-                GameScene.Row(rowPrefab, equipParent, "Status_Equip_" + ++n, equips).GetComponent<PurchasableTgl>().Init(e);
+                var go = GameScene.Row(rowPrefab, equipParent, "Status_Equip_" + ++n, equips);
+                go.GetComponent<PurchasableTgl>().Init(e);
+                go.AddComponent<Button>().onClick.AddListener(() => chosen = e);
             }
         }
+    }
+
+    //選んだ装備を部位に付ける(未選択なら通知)
+    public void TapEquip() {
+        GameManager.instance.inventoryManager.Equip(selected, chosen, chosen == null ? Player.BodyParts.Unknown : (Player.BodyParts)chosen.kind);
+        SaveAndShow();
+    }
+
+    public void TapRemove() {
+        if (chosen != null && chosen.equippedPlayerId == selected.ID) {
+            GameManager.instance.inventoryManager.UnEquip(selected, chosen.equippedBody);
+            SaveAndShow();
+        }
+    }
+
+    void SaveAndShow() {
+        DataMgr.instance.SaveEquip();
+        Show();
     }
 }

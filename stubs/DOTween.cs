@@ -12,6 +12,7 @@ namespace DG.Tweening {
 
     public abstract class Tween {
         internal bool dead;
+        internal object id;
         internal Ease ease = Ease.OutQuad;
 
         // advances by dt; returns the time left over once complete, else -1
@@ -84,6 +85,10 @@ namespace DG.Tweening {
 
         public static Sequence Sequence() { return Add(new Sequence()); }
 
+        public static void Kill(object id) {
+            tweens.ForEach(t => t.dead |= Equals(t.id, id));
+        }
+
         public static void KillAll() {
             tweens.ForEach(t => t.dead = true);
             tweens.Clear();
@@ -107,6 +112,11 @@ namespace DG.Tweening {
     public static class TweenSettingsExtensions {
         public static T SetEase<T>(this T t, Ease ease, float amplitude = 0, float period = 0) where T : Tween {
             t.ease = ease;
+            return t;
+        }
+
+        public static T SetId<T>(this T t, object id) where T : Tween {
+            t.id = id;
             return t;
         }
     }

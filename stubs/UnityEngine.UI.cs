@@ -52,8 +52,9 @@ namespace UnityEngine.UI {
         public float fillAmount = 1;
     }
 
-    public class Button : MonoBehaviour {
+    public class Button : MonoBehaviour, EventSystems.IPointerClickHandler {
         public UnityEvent onClick = new UnityEvent();
+        public void OnPointerClick(EventSystems.PointerEventData eventData) { onClick.Invoke(); }
     }
 }
 

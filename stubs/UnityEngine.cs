@@ -35,13 +35,7 @@ namespace UnityEngine {
         public static void Frame() {
             frame++;
             now += DeltaTime;
-            var bs = objects.ToList().SelectMany(g => g.comps.ToList()).OfType<MonoBehaviour>().ToList();
-            foreach (var b in bs) {
-                if (b.on && b.Live && !b.started) {
-                    b.started = true;
-                    if (Call(b, "Start") is IEnumerator e) b.StartCoroutine(e);
-                }
-            }
+            var bs = Starts();
             foreach (var b in bs) if (b.on && b.Live && b.started) Call(b, "Update");
             foreach (var c in routines.ToList()) {
                 if (!c.owner.Live) c.done = true;
@@ -57,12 +51,23 @@ namespace UnityEngine {
             }
         }
 
+        // As in Unity, every Start has run before input reaches an object.
+        static List<MonoBehaviour> Starts() {
+            var bs = objects.ToList().SelectMany(g => g.comps.ToList()).OfType<MonoBehaviour>().ToList();
+            foreach (var b in bs) {
+                if (b.on && b.Live && !b.started) {
+                    b.started = true;
+                    if (Call(b, "Start") is IEnumerator e) b.StartCoroutine(e);
+                }
+            }
+            return bs;
+        }
+
         public static bool Tap(string name) {
+            Starts();
             var go = Find(name);
             if (go == null) return false;
-            var hs = go.comps.OfType<EventSystems.IPointerClickHandler>().ToList();
-            foreach (var h in hs) h.OnPointerClick(new EventSystems.PointerEventData(null));
-            if (hs.Count == 0) go.GetComponent<UI.Button>()?.onClick.Invoke();
+            foreach (var h in go.comps.OfType<EventSystems.IPointerClickHandler>().ToList()) h.OnPointerClick(new EventSystems.PointerEventData(null));
             return true;
         }
 

@@ -126,7 +126,7 @@ public class BattleTests : GameTest {
         Host.Frame();
         Assert.Equal(0, Icons(Hero).childCount);
         Host.Run(5);
-        Assert.Contains("<color=red>", Regex.Match(Screen, "Log\\(Clone\\): .*has stunned").Value);
+        Assert.Contains("<color=red>", Regex.Match(Screen, "Log\\(Clone\\): .* has stunned").Value);
         var orc = new Enemy(Game.generalDB.enemyDB.Rows[4], 1) { ATK = 10 };
         orc.statusEffects.Add(new StatusEffect(Game.generalDB.FindActiveSkillById(3)));
         Assert.Equal(13, orc.TotalATK);

@@ -44,8 +44,8 @@ public class MapTests : GameTest {
         string s = Screen;
         Assert.Contains("Notice: Moved to:Cave", s);
         Assert.Contains("Notice: First Kill Bonus. Get Diamond:3", s);
-        Assert.True(Host.Find("Place_1").GetComponent<MapIconTgl>().cleared.activeSelf);
-        Assert.True(Host.Find("Place_8").GetComponent<MapIconTgl>().current.activeSelf);
+        Assert.Contains("Cleared: Meadow", s);
+        Assert.Contains("Current: Cave", s);
         Assert.False(Host.Find("Place_1").GetComponent<MapIconTgl>().current.activeSelf);
         Restart();
         Assert.Contains(1, Game.placeManager.clearedPlaceIds);
@@ -114,7 +114,12 @@ public class MapTests : GameTest {
         Game.placeManager.clearedPlaceIds.Add(1);
         Assert.True(Host.Tap("Place_30"));
         Assert.Equal(1, BattleMgr.instance.currentPlace.ID);
+        // right after a battle ends the travel starts one battle, not also the one the end queued
+        var results = BattleMgr.instance.battleResultMgr.battleResults;
+        for (var last = results.Last(); results.Last() == last;) Host.Frame();
         Assert.True(Host.Tap("Place_8"));
+        Host.Run(1.5f);
+        Assert.True(BattleMgr.instance.CurrentTime > 1.4f);
         Host.Run(10);
         Assert.Equal(8, BattleMgr.instance.currentPlace.ID);
         Assert.Contains("♪ dungeon", Screen);

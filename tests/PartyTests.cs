@@ -67,7 +67,7 @@ public class PartyTests : GameTest {
         Assert.Same(l[(best + 1) % 3], Inv.FindEquips(l, InventoryManager.SortType.Power, kind)[0]);
     }
 
-    // Job 9: tapping a player shows level, job, totals and the equips it can wear, sortable.
+    // Job 9: tapping a player shows level, job, totals and the equips it can wear, sortable; a chosen row is worn and taken off, saved.
     [Fact]
     public void StatusShowsPlayerAndWearableEquips() {
         Start();
@@ -86,10 +86,23 @@ public class PartyTests : GameTest {
         Tap("StatusSort_Power");
         Assert.Equal(new[] { iron, bronze }, Rows("Status_Equip_"));
         int atk = Hero.TotalATK;
-        Inv.Equip(Hero, iron, Player.BodyParts.RightHand);
-        Tap("PlayerTgl_1");
+        Tap("Equip");
+        Assert.Contains("Notice: Select equip", Screen);
+        Tap("Status_Equip_1");
+        Tap("Equip");
+        Assert.Same(iron, Hero.righthand);
         Assert.True(Hero.TotalATK > atk);
         Assert.Contains("StatusStats: HP " + Hero.TotalHP + " ATK " + Hero.TotalATK + " DEF", Screen);
+        DataMgr.instance.SaveBattleInfo();
+        Restart();
+        Tap("MenuStatus");
+        Assert.Equal(11, Hero.righthand.ID);
+        Tap("Status_Equip_2");
+        Tap("Remove");
+        Assert.Null(Hero.righthand);
+        Assert.Equal(atk, Hero.TotalATK);
+        Restart();
+        Assert.Null(Hero.righthand);
     }
 
     // The wearable filter follows the job's categories and the body part; optionally leaves out worn ones.

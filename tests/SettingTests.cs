@@ -40,20 +40,30 @@ public class SettingTests : GameTest {
         Assert.Contains(jp ? "LevelUp: Level Up" : "LevelUp: レベルアップ", Out);
     }
 
-    // Job 12: rebirth refused before Chaos Place, then 5 + places past 30; skills levelled, saved and resumed.
+    // Job 12: rebirth refused before Chaos Place, then 5 + places past 30 and the places start over; skills levelled, saved and resumed.
     [Fact]
     public void RebirthRefusedThenGrantsPointsLevelsSkillsAndResumes() {
         Start();
+        DataMgr.instance.SaveBattleInfo();
         float exp = PM.PartyExpModifier, money = PM.PartyMoneyModifier, drop = PM.PartyDropModifier;
         Tap("MenuSetting", "Rebirth");
         Assert.Contains("Notice: You need to clear 'Chaos Place'", Out);
         Assert.Equal(0, RM.totalRebirthNum);
         Assert.Equal(0, RM.remainSkillPoint);
         Game.placeManager.clearedPlaceIds.UnionWith(new[] { 1, 8, 30, 31 });
+        Game.placeManager.firstClearedPlaceIds.UnionWith(new[] { 1, 8, 30, 31 });
+        BattleMgr.instance.SetPlace(Game.placeManager.FindById(31));
         Tap("Rebirth");
+        Assert.Contains("SkillPoint: Rebirth 1 SP 6", Out);
+        Assert.Equal(4, Game.placeManager.firstClearedPlaceIds.Count);
+        Restart();
         Assert.Equal(1, RM.totalRebirthNum);
         Assert.Equal(6, RM.remainSkillPoint);
-        Assert.Contains("SkillPoint: Rebirth 1 SP 6", Out);
+        Assert.Empty(Game.placeManager.clearedPlaceIds);
+        Assert.Equal(1, BattleMgr.instance.currentPlace.ID);
+        Tap("MenuSetting", "Rebirth");
+        Assert.Equal(1, RM.totalRebirthNum);
+        Assert.Equal(2, Out.Split("Notice: You need to clear 'Chaos Place'").Length - 1);
         Tap("Rebirth_EXP", "Rebirth_MONEY", "Rebirth_MONEY", "Rebirth_DROP");
         Assert.Equal(new[] { 1, 2, 1, 1, 2 }, RM.ConvertSave().Take(4).Append(RM.remainSkillPoint));
         Assert.Contains("RebirthLv_MONEY: Money Up Lv2", Out);
@@ -100,7 +110,9 @@ public class SettingTests : GameTest {
         Assert.Equal(exp + 0.6f, PM.PartyExpModifier, 4);
         Assert.Equal(money + 1.1f, PM.PartyMoneyModifier, 4);
         Assert.Equal(0.003f * (raw + 0.1f), PM.PartyDropModifier, 6);
+        DataMgr.instance.SaveBattleInfo();
         Tap("MenuSetting", "ResetSkill");
+        Restart();
         Assert.Equal(new[] { 0, 0, 0, 0, 2 + 7 + 18 + 1 }, RM.ConvertSave());
         Assert.Contains("SkillPoint: Rebirth 0 SP 28", Out);
         Assert.Equal(exp, PM.PartyExpModifier, 4);

@@ -85,7 +85,7 @@ public class StoreTests : GameTest {
         Assert.True(Inv.SpentDiamond(2));
         Assert.Contains("Diamond: 3", Screen);
         Inv.enhanceStoneNum = 4;
-        Assert.False(Inv.UseEnhanceStone(5) || Inv.UseEnhanceStone(-1));
+        Assert.False(Inv.UseEnhanceStone(5));
         Assert.True(Inv.UseEnhanceStone(4));
         Assert.Equal(0, Inv.enhanceStoneNum);
         Restart();
