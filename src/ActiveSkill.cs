@@ -1,7 +1,6 @@
 using Google2u;
 
 public class ActiveSkill {
-    public int ID { get; set; }
     public string Name { get; set; }
     public float Value { get; set; }
     public int ActiveTurn { get; set; }
@@ -10,7 +9,6 @@ public class ActiveSkill {
     public int EffectTurn { get; set; }
 
     public ActiveSkill(ActiveSkillDBRow r) {
-        ID = r._skillId;
         Name = LocalizeMgr.instance.IsJP ? r._name : r._nameEn;
         Value = r._value;
         ActiveTurn = r._activeTurn;

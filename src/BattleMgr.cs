@@ -242,7 +242,7 @@ public class BattleMgr : MonoBehaviour {
       yield return Attack(actor, targets, true);
       var statusEffectMgr = GetComponent<StatusEffectManager>();
       if (actor.activeSkill.buffCategory == StatusEffect.Category.STUN) {
-        targets.Where(t => t.IsAlive).ToList().ForEach(t => statusEffectMgr.AddEffect(t, actor.activeSkill));
+        targets.ForEach(t => statusEffectMgr.AddEffect(t, actor.activeSkill));
       } else if (actor.activeSkill.buffCategory != StatusEffect.Category.NONE) {
         Ally(actor).Where(a => a.IsAlive).ToList().ForEach(a => statusEffectMgr.AddEffect(a, actor.activeSkill));
       }

@@ -45,7 +45,6 @@ public abstract class Character {
         ChangeHpbar();
     }
     public void ChangeHpbar() {
-        if (hpBar == null) return;
         hpBar.GetComponent<Image>().fillAmount = CurrentHP / (float)TotalHP;
     }
     public void SetOverlayPanelParent(GameObject obj) {

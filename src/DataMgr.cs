@@ -104,11 +104,7 @@ public class DataMgr : MonoBehaviour {
         inventory.equips = LoadList<Equip>(EQUIP);
         inventory.EquipFromSave();
         inventory.RemoveUnknownEquips();
-        List<BattleResult> results = LoadList<BattleResult>(BATTLERESULTS);
-        results.ForEach(BattleMgr.instance.battleResultMgr.Add);
-        if (results.Count == 0) {
-            BattleMgr.instance.battleResultMgr.Init();
-        }
+        LoadList<BattleResult>(BATTLERESULTS).ForEach(BattleMgr.instance.battleResultMgr.Add);
         if (ES2.Exists(REBIRTH)) {
             GM.rebirthManager.Load(ES2.LoadList<int>(REBIRTH));
         }

@@ -2,7 +2,6 @@ using Google2u;
 
 public class Effect {
     public int ID { get; set; }
-    public int Rarity { get; set; }
     public float HP { get; set; }
     public float ATK { get; set; }
     public float DEF { get; set; }
@@ -16,7 +15,6 @@ public class Effect {
 
     public Effect(EffectDBRow r) {
         ID = r._effectId;
-        Rarity = r._rarity;
         HP = r._hp;
         ATK = r._atk;
         DEF = r._def;

@@ -32,8 +32,7 @@ public class Equip : Item {
     }
     //セーブから読んだIDを元に残りを設定
     public void GenerateFromSave() {
-        EquipDBRow row = GameManager.instance.generalDB.FindEquipById(ID);
-        if (row != null) SetRow(row);
+        SetRow(GameManager.instance.generalDB.FindEquipById(ID));
     }
     void SetRow(EquipDBRow row) {
         Name = LocalizeMgr.instance.IsJP ? row._name : row._nameEn;

@@ -41,7 +41,7 @@ public class MapCtr : MonoBehaviour {
     }
 
     public void ChangeBattlePlace(Place place) {
-        icons.ForEach(i => i.current.SetActive(place != null && i.placeId == place.ID));
+        icons.ForEach(i => i.current.SetActive(i.placeId == place.ID));
     }
 
     public void TapIcon(int placeId) {

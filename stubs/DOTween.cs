@@ -8,7 +8,7 @@ namespace DG.Tweening {
     public delegate void TweenCallback();
     public delegate void DOSetter<T>(T pNewValue);
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, OutBack, OutBounce, Flash, InFlash, OutFlash, InOutFlash }
+    public enum Ease { InQuad, OutQuad, Flash }
 
     public abstract class Tween {
         internal bool dead;

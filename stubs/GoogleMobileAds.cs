@@ -7,7 +7,7 @@ namespace GoogleMobileAds.Api {
 
     public class AdSize { }
 
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { }
 
     public class CustomNativeEventArgs : EventArgs { }
 }

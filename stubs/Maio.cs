@@ -4,7 +4,7 @@ using System;
 
 namespace maio {
     public static class Maio {
-        public enum FailReason { UNKNOWN, AD_STOCK_OUT, NETWORK_CONNECTION, NETWORK_CLIENT, NETWORK_SERVER, SDK, DOWNLOAD_CANCELLED, VIDEO_PLAYBACK_ERROR }
+        public enum FailReason { SDK, VIDEO_PLAYBACK_ERROR }
 
         const int PlaySeconds = 30;
 

@@ -4,26 +4,22 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { }
 
     public class ProductDefinition {
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
 
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) {
+        public ProductDefinition(string id, ProductType type) {
             this.id = id;
-            this.storeSpecificId = storeSpecificId;
-            this.type = type;
+            storeSpecificId = id;
         }
-
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
     }
 
     public class Product {

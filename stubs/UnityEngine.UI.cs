@@ -5,7 +5,6 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent {

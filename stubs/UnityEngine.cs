@@ -16,7 +16,6 @@ namespace UnityEngine {
         internal static bool building;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Coroutine> routines = new List<Coroutine>();
-        internal static List<(double at, Object o)> later = new List<(double, Object)>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static void BeginScene() { building = true; }
@@ -43,12 +42,6 @@ namespace UnityEngine {
             }
             routines.RemoveAll(c => c.done);
             DG.Tweening.DOTween.Update(DeltaTime);
-            foreach (var d in later.ToList()) {
-                if (d.at <= now + 1e-4) {
-                    later.Remove(d);
-                    Object.Destroy(d.o);
-                }
-            }
         }
 
         // As in Unity, every Start has run before input reaches an object.
@@ -79,7 +72,6 @@ namespace UnityEngine {
             building = false;
             foreach (var g in objects.ToList()) if (g.transform.parent == null) Object.Destroy(g);
             routines.Clear();
-            later.Clear();
             DG.Tweening.DOTween.KillAll();
         }
 
@@ -175,8 +167,6 @@ namespace UnityEngine {
                 }
             }
         }
-
-        public static void Destroy(Object o, float t) { Host.later.Add((Host.now + t, o)); }
 
         // deep copy: objects, children and components; serialized fields copied, references inside the original remapped
         public static T Instantiate<T>(T original) where T : Object {
@@ -293,7 +283,6 @@ namespace UnityEngine {
         public override string name { get { return go.name; } set { go.name = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
     }
 
     public class Transform : Component, IEnumerable {
@@ -408,7 +397,6 @@ namespace UnityEngine {
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
@@ -426,8 +414,8 @@ namespace UnityEngine {
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Unknown = 42 }
+    public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
+    public enum SystemLanguage { English, Japanese }
 
     public static class Application {
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }

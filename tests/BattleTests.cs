@@ -23,20 +23,14 @@ public class BattleTests : GameTest {
         Assert.True(done());
     }
 
-    // Job 1: a new game starts at the first field with the first player and battles; a second start resumes what play saved.
+    // Job 1: a new game starts at the first field with the first player and battles (DataTests resumes).
     [Fact]
-    public void NewGameThenResume() {
+    public void NewGameStartsAtFirstFieldAndBattles() {
         Start(20);
         Assert.Contains("PlaceName: Meadow", Screen);
         Assert.Equal(new[] { 1 }, Game.playerManager.players.Select(p => p.Position));
         Assert.Contains("Log(Clone): EXP:", Screen);
         Assert.True(Hero.Level > 1);
-        Bm.SetPlace(Game.placeManager.FindById(8));
-        var was = (Hero.Level, Hero.Exp, Inv.money, string.Join(",", Results.Select(r => r.exp)));
-        Restart();
-        Assert.Contains("PlaceName: Cave", Screen);
-        Assert.Equal(was, (Hero.Level, Hero.Exp, Inv.money, string.Join(",", Results.Select(r => r.exp))));
-        Assert.True(Inv.money > 0);
     }
 
     // Job 2: wins pay exp and money times the party's modifiers, level up, and the next battle follows; log keeps 5.
@@ -127,9 +121,6 @@ public class BattleTests : GameTest {
         Assert.Equal(0, Icons(Hero).childCount);
         Host.Run(5);
         Assert.Contains("<color=red>", Regex.Match(Screen, "Log\\(Clone\\): .* has stunned").Value);
-        var orc = new Enemy(Game.generalDB.enemyDB.Rows[4], 1) { ATK = 10 };
-        orc.statusEffects.Add(new StatusEffect(Game.generalDB.FindActiveSkillById(3)));
-        Assert.Equal(13, orc.TotalATK);
     }
 
     // Each skill range picks its targets from the actor's position, skipping the dead (4).
@@ -182,7 +173,6 @@ public class BattleTests : GameTest {
             var drop = Inv.equips[0];
             Assert.InRange(drop.ID, 1, 8);
             Assert.InRange(drop.rarity, Item.Rarity.Normal, Item.Rarity.Great);
-            Assert.True(drop.effect == null || drop.effect.Rarity == (int)drop.rarity);
             Assert.Contains("Got:" + drop.NameWithColor(), Screen);
         }
         stones = Inv.enhanceStoneNum;

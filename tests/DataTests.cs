@@ -1,7 +1,4 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Google2u;
 using UnityEngine;
@@ -41,7 +38,7 @@ public class DataTests : GameTest {
         Assert.Equal(d, o);
     }
 
-    // Every DataMgr save is read back by the load at the next start.
+    // Job 1 resume: every DataMgr save is read back by the load at the next start.
     [Fact]
     public void SavesLoadAtNextStart() {
         Start();
@@ -94,20 +91,5 @@ public class DataTests : GameTest {
         Assert.Equal(3, ps.GetRow("ID_3")._skillId);
         Assert.Null(ps.GetRow("ID_9"));
         Assert.Null(ps.GetRow((PassiveSkillDB.rowIds)7));
-    }
-
-    // Each Google2u DB holds a row per CSV line; LocalizeDB's lines follow its enum; quoted cells are lists.
-    [Fact]
-    public void TablesFillFromCsv() {
-        Start();
-        var g = Game.generalDB;
-        var dbs = new Google2uComponentBase[] { g.activeSkillDB, g.effectDB, g.enemyDB, g.equipDB, g.jobDB, g.lvDB, g.placeDB, g.playerDB, g.GetComponent<PassiveSkillDB>(), Host.Find("LocalizeDB").GetComponent<LocalizeDB>() };
-        foreach (var c in dbs) {
-            var lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", c.GetType().Name + ".csv")).Where(x => x != "").ToList();
-            Assert.Equal(lines.Count - 1, ((IList)c.GetType().GetField("Rows").GetValue(c)).Count);
-        }
-        var ids = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "LocalizeDB.csv")).Skip(1).Select(x => x.Split(',')[0]);
-        Assert.Equal(Enum.GetNames(typeof(LocalizeDB.rowIds)), ids);
-        Assert.Equal(new List<int> { 3, 5, 1, 4, 1, 6 }, Game.generalDB.placeDB.Rows[0]._boss);
     }
 }

@@ -145,19 +145,22 @@ public class MapTests : GameTest {
         int n = Game.inventoryManager.equips.Count, m = Game.inventoryManager.money;
         Game.inventoryManager.AddMoney(150);
         Assert.True(Host.Tap("Hire_2"));
-        Assert.True(Host.Tap("Buy_1"));
-        Assert.Equal(m, Game.inventoryManager.money);
+        Assert.Contains("Notice: Mage joined", Screen);
+        Restart();
         var mage = Game.playerManager.players.Single(p => p.ID == 2);
         Assert.Equal(-1, mage.Position);
         Assert.DoesNotContain(mage, Game.playerManager.Party());
+        Assert.Equal(m + 50, Game.inventoryManager.money);
+        Host.Tap("MenuMap");
+        Host.Tap("Place_2");
+        Assert.True(Host.Tap("Buy_1"));
+        Assert.Equal(m, Game.inventoryManager.money);
         Assert.Equal(n + 1, Game.inventoryManager.equips.Count);
         Assert.Equal(1, Game.inventoryManager.equips.Last().ID);
         s = Screen;
-        Assert.Contains("Notice: Mage joined", s);
         Assert.Contains("Notice: Bought Bronze Sword", s);
         Assert.Contains("Money: " + m, s);
         Restart();
-        Assert.Contains(Game.playerManager.players, p => p.ID == 2 && p.Position == -1);
         Assert.Contains(Game.inventoryManager.equips, e => e.ID == 1);
         Assert.Equal(m, Game.inventoryManager.money);
     }

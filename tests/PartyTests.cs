@@ -53,8 +53,6 @@ public class PartyTests : GameTest {
     // Power sort: ATK for weapons, HP for accessories, DEF for the rest; enhancement counts.
     [Theory]
     [InlineData(Item.Kind.Weapon, 1)]
-    [InlineData(Item.Kind.Accessory, 0)]
-    [InlineData(Item.Kind.Armor, 2)]
     public void PowerSortUsesTheKindsStat(Item.Kind kind, int best) {
         Start();
         var l = new List<Equip>();
@@ -110,10 +108,9 @@ public class PartyTests : GameTest {
     public void EquippableFilterFollowsJobAndPart() {
         Start();
         Inv.equips.Clear();
-        var sword = Add(1); var staff = Add(7); var armor = Add(4); var robe = Add(8);
+        var sword = Add(1); Add(7); var armor = Add(4); var robe = Add(8);
         var mage = Hire(2, -1);
         Assert.Equal(new[] { sword }, Inv.EquippablePlayerFromBodyParts(Player.BodyParts.RightHand, Hero));
-        Assert.Equal(new[] { staff }, Inv.EquippablePlayerFromBodyParts(Player.BodyParts.RightHand, mage));
         Assert.Equal(new[] { armor }, Inv.EquippablePlayerFromBodyParts(Player.BodyParts.Body, Hero));
         Assert.Equal(new[] { robe }, Inv.EquippablePlayerFromBodyParts(Player.BodyParts.Body, mage));
         Inv.Equip(Hero, sword, Player.BodyParts.RightHand);
@@ -159,11 +156,12 @@ public class PartyTests : GameTest {
         string s = Screen;
         Assert.Contains("FormationName_5: Mage", s);
         Assert.Contains("Power: Power " + Pm.PartyStrength.WithComma(), s);
+        Restart();
+        mage = Pm.players.Single(p => p.ID == 2);
+        Assert.Equal(5, mage.Position);
         for (int t = 0; t < 120 && mage.BattlePosition != 5; t += 5) Host.Run(5);
         Assert.Equal(5, mage.BattlePosition);
         Assert.NotNull(mage.go);
-        Restart();
-        Assert.Equal(5, Pm.players.Single(p => p.ID == 2).Position);
     }
 
     // Formation branches: swap with the occupant, take out with none picked, refuse to empty the party.

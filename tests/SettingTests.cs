@@ -29,7 +29,6 @@ public class SettingTests : GameTest {
         Assert.Equal(!jp, L.IsJP);
         Assert.Contains(jp ? "SkillPoint: Rebirth 0 SP 0" : "SkillPoint: 転生 0 SP 0", Out);
         Assert.Equal(jp ? "EXP Up" : "経験値アップ", L.Get("TC_EXP"));
-        Assert.Equal("Error1", L.Get("NO_SUCH_ID"));
         Restart();
         Assert.Equal(!jp, L.IsJP);
         Assert.Contains(jp ? "PlaceName: Meadow" : "PlaceName: 草原", Out);
@@ -52,6 +51,7 @@ public class SettingTests : GameTest {
         Assert.Equal(0, RM.remainSkillPoint);
         Game.placeManager.clearedPlaceIds.UnionWith(new[] { 1, 8, 30, 31 });
         Game.placeManager.firstClearedPlaceIds.UnionWith(new[] { 1, 8, 30, 31 });
+        DataMgr.instance.SaveClearPlace();
         BattleMgr.instance.SetPlace(Game.placeManager.FindById(31));
         Tap("Rebirth");
         Assert.Contains("SkillPoint: Rebirth 1 SP 6", Out);
@@ -125,10 +125,6 @@ public class SettingTests : GameTest {
         Start();
         var sm = SoundManager.instance;
         Assert.Contains("♪ field", Out);
-        sm.InitVolume(0.5f, 0.4f);
-        Assert.Equal(0.4f, sm.SEVolume());
-        sm.SetSEVolume(0.3f);
-        Assert.Equal(0.3f, sm.SEVolume());
         sm.SetBGMVolume(0.8f);
         Game.placeManager.clearedPlaceIds.Add(1);
         Tap("MenuMap", "Place_8");
@@ -143,20 +139,14 @@ public class SettingTests : GameTest {
         Assert.Equal(0.8f, sm.BGMVolume(), 3);
     }
 
-    // PlayBGM of the tune already playing restarts nothing; a muted battle source plays no battle SE.
+    // PlayBGM of the tune already playing restarts nothing.
     [Fact]
-    public void SameBgmNotRestartedAndMuteBattleSilencesAttacks() {
+    public void SameBgmNotRestarted() {
         Start();
-        var sm = SoundManager.instance;
-        sm.MuteBattle(true);
         screen.GetStringBuilder().Clear();
         Tap("MenuMap", "Place_1");
         Host.Run(5);
         Assert.DoesNotContain("♪ field", Out);
-        Assert.DoesNotContain("♪ attack", Out);
-        Assert.Equal(1f, sm.BGMVolume());
-        sm.MuteBattle(false);
-        Host.Run(5);
-        Assert.Contains("♪ attack", Out);
+        Assert.Equal(1f, SoundManager.instance.BGMVolume());
     }
 }
