@@ -39,13 +39,18 @@ public class GameManager : MonoBehaviour {
         if (!DataMgr.instance.Load()) {
             //新規ゲーム
             playerManager.AddPlayer(new Player(generalDB.playerDB.Rows[0], 1));
-            battle.currentPlace = placeManager.FindById(generalDB.placeDB.Rows.First(r => !r._isTown)._placeId);
+            battle.currentPlace = FirstField();
             battle.battleResultMgr.Init();
         }
         inventoryManager.moneyTxt.text = inventoryManager.money.WithComma();
         inventoryManager.diamondTxt.text = inventoryManager.diamond.ToString();
         battle.SetPlace(battle.currentPlace);
         battle.Init();
+    }
+
+    //新規ゲームと転生で始まる場所
+    public Place FirstField() {
+        return placeManager.FindById(generalDB.placeDB.Rows.First(r => !r._isTown)._placeId);
     }
 
     public Effect FindEffectById(int id) {

@@ -30,8 +30,9 @@ public class MapCtr : MonoBehaviour {
                 var go = GameScene.Row(iconPrefab, iconParent, "Place_" + r._placeId);
                 var icon = go.GetComponent<MapIconTgl>();
                 icon.placeId = r._placeId;
+                string name = GameManager.instance.placeManager.FindById(r._placeId).Name;
                 foreach (var t in go.GetComponentsInChildren<Text>(true)) {
-                    t.text = GameManager.instance.placeManager.FindById(r._placeId).Name;
+                    t.text = name;
                 }
                 icons.Add(icon);
             }

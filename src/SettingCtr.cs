@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,7 +36,7 @@ public class SettingCtr : MonoBehaviour {
             gm.placeManager.clearedPlaceIds.Clear();
             DataMgr.instance.SaveClearPlace();
             BattleMgr.instance.Stop();
-            BattleMgr.instance.SetPlace(gm.placeManager.FindById(gm.generalDB.placeDB.Rows.First(r => !r._isTown)._placeId));
+            BattleMgr.instance.SetPlace(gm.FirstField());
             BattleMgr.instance.Init();
             Refresh();
         }
