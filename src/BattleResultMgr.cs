@@ -51,7 +51,7 @@ public class BattleResultMgr : MonoBehaviour {
       int times = (int)(sec / totalSec);
 
       try {
-        return new BattleResult(sigmaExp / battleResults.Count * times, sigmaGold / battleResults.Count * times, times);
+        return new BattleResult(sigmaExp * times / battleResults.Count, sigmaGold * times / battleResults.Count, times);
       } catch (Exception e) {
         return new BattleResult();
       }

@@ -8,8 +8,9 @@ public static class ProbabilityCalculator {
     const double RARE3 = 0.02;
     public static double GetRandomValue() {
         byte[] buffer = new byte[4];
-        var rng = new System.Security.Cryptography.RNGCryptoServiceProvider();
-        rng.GetBytes(buffer);
+        using (var rng = new System.Security.Cryptography.RNGCryptoServiceProvider()) {
+            rng.GetBytes(buffer);
+        }
         int seed = BitConverter.ToInt32(buffer, 0);
         UnityEngine.Random.InitState(seed);
         return UnityEngine.Random.value;

@@ -17,6 +17,8 @@ public class SoundManager : MonoBehaviour {
     private Dictionary<string, AudioClip> seDict;
     private List<AudioSource> audioSources;
     private bool hammerPlaying;
+    private Coroutine bgmChange;
+    private float? bgmBaseVol;
 
     private void Awake() {
 
@@ -80,14 +82,17 @@ public class SoundManager : MonoBehaviour {
             audioSources[BGM_SOURCE].Play();
         } else if(audioSources[BGM_SOURCE].clip.name != bgmName) {
             //現在かかってる音源と指定した音源が異なる場合
-            StartCoroutine(ChangeBGM(bgmName));
+            if (bgmChange != null) StopCoroutine(bgmChange);
+            bgmChange = StartCoroutine(ChangeBGM(bgmName));
         }
     }
 
     IEnumerator ChangeBGM(string nextBgm) {
         //ひとつ前の曲のフェードアウト
         var startTime = Time.time;
-        var baseBGMVol = audioSources[BGM_SOURCE].volume;
+        //切り替え中ならその前の音量から
+        if (bgmBaseVol == null) bgmBaseVol = audioSources[BGM_SOURCE].volume;
+        var baseBGMVol = bgmBaseVol.Value;
         while (true) {
             var spentTime = Time.time - startTime;
             audioSources[BGM_SOURCE].volume = Mathf.Lerp(baseBGMVol, 0f, spentTime);
@@ -109,6 +114,7 @@ public class SoundManager : MonoBehaviour {
             }
             yield return null;
         }
+        bgmBaseVol = null;
     }
 
     public void StopBGM() {
@@ -138,7 +144,7 @@ public class SoundManager : MonoBehaviour {
     public void PlayAxeSE() {
         List<string> ses = new List<string> { "sword-slash1", "sword-slash2", "sword-slash3"
         , "sword-slash4", "sword-slash5" };
-        PlaySE(ses.Random());
+        PlayBattle(ses.Random());
     }
 
     public void PlayHamSE() {

@@ -335,6 +335,8 @@ namespace UnityEngine {
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
+
         public void StopAllCoroutines() {
             foreach (var c in Host.routines) if ((object)c.owner == this) c.done = true;
         }

@@ -119,7 +119,7 @@ public class SettingTests : GameTest {
         Assert.Equal(0.003f * raw, PM.PartyDropModifier, 6);
     }
 
-    // Job 16: the place's BGM plays; travelling fades it out, then the next fades in to the set volume.
+    // Job 16: the place's BGM plays; travelling fades it out, then the next fades in to the set volume, even when a travel cuts in.
     [Fact]
     public void PlaceBgmFadesOutThenNextFadesInAndVolumesReadBack() {
         Start();
@@ -136,6 +136,12 @@ public class SettingTests : GameTest {
         Assert.Contains("♪ dungeon", Out);
         Assert.True(sm.BGMVolume() < 0.8f);
         Host.Run(1.2f);
+        Assert.Equal(0.8f, sm.BGMVolume(), 3);
+        // travelling again while the fade runs still ends at the set volume
+        Tap("MenuMap", "Place_1");
+        Host.Run(0.3f);
+        Tap("MenuMap", "Place_1");
+        Host.Run(3);
         Assert.Equal(0.8f, sm.BGMVolume(), 3);
     }
 

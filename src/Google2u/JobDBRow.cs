@@ -141,7 +141,7 @@ public class JobDBRow : IGoogle2uRow
 			data = _effectId.ToString();
 			break;
 		case 6:
-			data = _equipType.ToString();
+			data = string.Join(",", _equipType);
 			break;
 		}
 
@@ -173,7 +173,7 @@ public class JobDBRow : IGoogle2uRow
 			data = _effectId.ToString();
 			break;
 		case "_equipType":
-			data = _equipType.ToString();
+			data = string.Join(",", _equipType);
 			break;
 		}
 		return data;
@@ -188,7 +188,7 @@ public class JobDBRow : IGoogle2uRow
 		data += "{_image : " + _image.ToString() +"} ";
 		data += "{_activeSkillId : " + _activeSkillId.ToString() +"} ";
 		data += "{_effectId : " + _effectId.ToString() +"} ";
-		data += "{_equipType : " + _equipType.ToString() +"} ";
+		data += "{_equipType : " + string.Join(",", _equipType) +"} ";
 		return data;
 	}
 }//! end data structure

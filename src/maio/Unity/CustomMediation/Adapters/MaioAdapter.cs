@@ -94,8 +94,10 @@ namespace maio.Unity.CustomMediation.Adapters
          * 広告を表示する
          */
         public override void Show(string zoneId, ShowOptions options) {
-            // Kept so the close handler can report back; a later Show replaces it.
+            // Kept so the close handler can report back; a later Show replaces it. Each show starts
+            // with no result of its own.
             _showOptions = options;
+            _showResult = ShowResult.Failed;
             Maio.Show(zoneId);
         }
 
@@ -125,8 +127,8 @@ namespace maio.Unity.CustomMediation.Adapters
          * Maioの広告が閉じた時に呼ばれる
          */
         private void Maio_OnClosedAd(string zoneId) {
-            // The callback gets whatever result the latest finish or failure event stored, and
-            // none if no options were given.
+            // The callback gets the result this show's finish or failure event stored (Failed if
+            // neither came), and none if no options were given.
             _isShowing = false;
             if ((_showOptions != null) && (_showOptions.resultCallback != null)) {
                 _showOptions.resultCallback(_showResult);                
