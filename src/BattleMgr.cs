@@ -594,14 +594,14 @@ public class BattleMgr : MonoBehaviour {
 
         //初撃破ボーナス
         if (GameManager.instance.placeManager.firstClearedPlaceIds.Add(battlePlaceId)) {
-          GameManager.instance.inventoryManager.AddDiamond(3);
+          GameManager.instance.inventoryManager.AddDiamond(MagicNum.FirstBossKillDia);
           if (LocalizeMgr.instance.IsJP)
           {
-            GameManager.instance.Nortification("初撃破ボーナス ダイアモンド:" + 3);
+            GameManager.instance.Nortification("初撃破ボーナス ダイアモンド:" + MagicNum.FirstBossKillDia);
           }
           else
           {
-            GameManager.instance.Nortification("First Kill Bonus. Get Diamond:" + 3);
+            GameManager.instance.Nortification("First Kill Bonus. Get Diamond:" + MagicNum.FirstBossKillDia);
           }
           DataMgr.instance.SaveFirstClearPlace();
           DataMgr.instance.SaveDiamond();
@@ -631,7 +631,7 @@ public class BattleMgr : MonoBehaviour {
   }
 
   void BossEvent() {
-    if (battlePlaceId == 30)
+    if (battlePlaceId == MagicNum.CanRebirthPlaceId)
     {
       if (LocalizeMgr.instance.IsJP)
       {

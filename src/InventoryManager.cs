@@ -9,7 +9,7 @@ public class InventoryManager : MonoBehaviour {
     public List<Equip> equips = new List<Equip>();
     //最大200個
     public bool AddEquip(Equip e) {
-        if(equips.Count >= 200) {
+        if(equips.Count >= MagicNum.MaxInventoryNum) {
             return false;
         }
         equips.Add(e);
@@ -17,7 +17,7 @@ public class InventoryManager : MonoBehaviour {
     }
 
     public bool IsMax() {
-        if (equips.Count >= 200) {
+        if (equips.Count >= MagicNum.MaxInventoryNum) {
             return true;
         }
         return false;

@@ -45,7 +45,7 @@ public class PlayerManager : MonoBehaviour {
     //ドロップ上昇
     public float PartyDropModifier {
         get {
-            return 0.003f * PartyDropModifierRaw;
+            return MagicNum.DropDefault * PartyDropModifierRaw;
         }
     }
     public float PartyDropModifierRaw {

@@ -26,9 +26,9 @@ public static class ProbabilityCalculator {
     }
     public static Item.Rarity FindEquipRarity() {
         var rareProb = ProbabilityCalculator.GetRandomValue();
-        if (rareProb < 0.03f) {
+        if (rareProb < MagicNum.DropGreat) {
             return Item.Rarity.Great;
-        } else if (rareProb < 0.45f) {
+        } else if (rareProb < MagicNum.DropGood) {
             //ノーマル or アンコモン
             return Item.Rarity.Good;
         } else {
@@ -39,16 +39,16 @@ public static class ProbabilityCalculator {
 
     public static int FindEquipEffectRarity() {
         double rareProb = ProbabilityCalculator.GetRandomValue();
-        if (rareProb < 0.3f) {
+        if (rareProb < MagicNum.Effect1) {
             //もろくなる
             return 1;
-        } if (rareProb < 0.6f) {
+        } if (rareProb < MagicNum.Effect2) {
             //もろくなる
             return 2;
-        } else if (rareProb < 0.8f) {
+        } else if (rareProb < MagicNum.Effect3) {
             //ノーマル
             return 3;
-        } else if (rareProb < 0.93f) {
+        } else if (rareProb < MagicNum.Effect4) {
             //準レア
             return 4;
         } else {

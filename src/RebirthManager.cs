@@ -31,7 +31,7 @@ public class RebirthManager : MonoBehaviour {
 
     //転生条件
     public bool CanRebirth() {
-        return GameManager.instance.placeManager.clearedPlaceIds.Contains(30);
+        return GameManager.instance.placeManager.clearedPlaceIds.Contains(MagicNum.CanRebirthPlaceId);
     }
     //総消費スキルポイントを取得
     //1,6,11,16,21で消費スキルポイントがそれぞれ上がる
@@ -125,7 +125,7 @@ public class RebirthManager : MonoBehaviour {
     public int BonusRebirthPoint() {
         //clearedPlaceIdsのうち最大のものをintで取得
         int max = GameManager.instance.placeManager.clearedPlaceIds.Max();
-        int bonus = max - 30;
+        int bonus = max - MagicNum.CanRebirthPlaceId;
         if(bonus < 0) {
             return 0;
         }
