@@ -447,7 +447,7 @@ public class BattleMgr : MonoBehaviour {
   }
 
   void PopupDamage(int dmg, Character c) {
-    GameObject dmgGO = Instantiate(damagePopupPrefab) as GameObject;
+    GameObject dmgGO = Instantiate(damagePopupPrefab);
     dmgGO.GetComponentInChildren<Text>().text = dmg.ToString();
     c.SetOverlayPanelParent(dmgGO);
     Vector3 pos = new Vector3(dmgGO.transform.localPosition.x + UnityEngine.Random.Range(-20.0f, 20.0f), dmgGO.transform.localPosition.y + UnityEngine.Random.Range(20.0f, 40.0f), dmgGO.transform.localPosition.z);
@@ -466,7 +466,7 @@ public class BattleMgr : MonoBehaviour {
       seq.Append(c.go.GetComponent<SpriteRenderer>().DOColor(Color.red, 0.5f).SetEase(Ease.Flash, 6.0f, 1.0f));
       seq.Append(c.go.GetComponent<SpriteRenderer>().DOColor(Color.white, FORWARD_MOVE));
 
-      GameObject attEfGO = Instantiate(attackEffectPrefab) as GameObject;
+      GameObject attEfGO = Instantiate(attackEffectPrefab);
       attEfGO.transform.SetParent(battleObjParent.transform);
       Vector3 pos = c.go.transform.position;
       pos.y += 0.5f;
@@ -513,7 +513,7 @@ public class BattleMgr : MonoBehaviour {
   }
 
   void InitHpbar(Character c) {
-    c.hpBar = Instantiate(hpbarPrefab) as GameObject;
+    c.hpBar = Instantiate(hpbarPrefab);
     c.SetOverlayPanelParent(c.hpBar);
   }
 
@@ -679,8 +679,7 @@ public class BattleMgr : MonoBehaviour {
     EquipDBRow baseEquip = GameManager.instance.generalDB.FindEquipById(equipId);
     Item.Rarity rarity = ProbabilityCalculator.FindEquipRarity();
     Effect effect = GameManager.instance.generalDB.FindEquipEffectByRarity(rarity);
-    Equip dropEquip = new Equip(baseEquip, rarity, effect);
-    return dropEquip;
+    return new Equip(baseEquip, rarity, effect);
   }
 
   public void PopupNextPanel(string txt) {

@@ -28,7 +28,7 @@ public class IAPManager : IStoreListener
         this.controller = controller;
     }
 
-    public void OnInitializeFailed(global::UnityEngine.Purchasing.InitializationFailureReason error)
+    public void OnInitializeFailed(InitializationFailureReason error)
     {
     }
 

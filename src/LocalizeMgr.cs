@@ -13,7 +13,7 @@ public class LocalizeMgr : MonoBehaviour
     [HideInInspector]
     public Lang lang;
 
-    private Google2u.LocalizeDB localizeDB;
+    private LocalizeDB localizeDB;
     
     void Awake()
     {
@@ -26,7 +26,7 @@ public class LocalizeMgr : MonoBehaviour
             Destroy(gameObject);
         }
 
-        localizeDB = GetComponentInChildren<Google2u.LocalizeDB>();
+        localizeDB = GetComponentInChildren<LocalizeDB>();
     }
 
     public void Init()

@@ -15,7 +15,7 @@ public class Player : Character {
     public List<JobTree> jobTrees = new List<JobTree>();
     const int MAXLEVEL = 999;
 
-    new public enum BodyParts { RightHand = 1, LeftHand, Head, Body, Foot, Neck, Unknown, };
+    public enum BodyParts { RightHand = 1, LeftHand, Head, Body, Foot, Neck, Unknown, };
 
 
     public Player() {

@@ -8,7 +8,7 @@ public static class ProbabilityCalculator {
     const double RARE3 = 0.02;
     public static double GetRandomValue() {
         byte[] buffer = new byte[4];
-        using (var rng = new System.Security.Cryptography.RNGCryptoServiceProvider()) {
+        using (var rng = new RNGCryptoServiceProvider()) {
             rng.GetBytes(buffer);
         }
         int seed = BitConverter.ToInt32(buffer, 0);
@@ -25,7 +25,7 @@ public static class ProbabilityCalculator {
         return true;
     }
     public static Item.Rarity FindEquipRarity() {
-        var rareProb = ProbabilityCalculator.GetRandomValue();
+        var rareProb = GetRandomValue();
         if (rareProb < MagicNum.DropGreat) {
             return Item.Rarity.Great;
         } else if (rareProb < MagicNum.DropGood) {
@@ -38,7 +38,7 @@ public static class ProbabilityCalculator {
     }
 
     public static int FindEquipEffectRarity() {
-        double rareProb = ProbabilityCalculator.GetRandomValue();
+        double rareProb = GetRandomValue();
         if (rareProb < MagicNum.Effect1) {
             //もろくなる
             return 1;

@@ -42,7 +42,7 @@ public class RebirthManager : MonoBehaviour {
     //lvに到達するまでに消費したスキルポイントを計算する
     //lvUpするのに必要なスキルポイントは(lv)/5 + 1
     private int TotalSpentSkillPoint(int lv) {
-        int total = 0;;
+        int total = 0;
         for(int i = 0; i < lv; i++) {
             total += (i / 5) + 1;
         }
