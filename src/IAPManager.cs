@@ -61,10 +61,10 @@ public class IAPManager : IStoreListener
         return PurchaseProcessingResult.Complete;
     }
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
     {
-        if (LocalizeMgr.instance.IsJP) { GameManager.instance.Nortification(string.Format("購入失敗: {1}", i.definition.storeSpecificId, p)); }
-        else { GameManager.instance.Nortification(string.Format("Purchase Fail: {1}", i.definition.storeSpecificId, p)); }
+        if (LocalizeMgr.instance.IsJP) { GameManager.instance.Nortification(string.Format("購入失敗: {1}", product.definition.storeSpecificId, reason)); }
+        else { GameManager.instance.Nortification(string.Format("Purchase Fail: {1}", product.definition.storeSpecificId, reason)); }
 
     }
 }

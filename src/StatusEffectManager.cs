@@ -34,9 +34,9 @@ public class StatusEffectManager : MonoBehaviour {
                 destroyEffects.Add(effect);
             }
         }
-        foreach(StatusEffect i in destroyEffects) {
-            Destroy(i.icon);
-            c.statusEffects.Remove(i);
+        foreach(StatusEffect effect in destroyEffects) {
+            Destroy(effect.icon);
+            c.statusEffects.Remove(effect);
         }
     }
 

@@ -23,7 +23,7 @@ public class BattleTests : GameTest {
         Assert.True(done());
     }
 
-    // Job 1: a new game starts at the first field with the first player and battles (DataTests resumes).
+    // A new game starts at the first field with the first player and battles (DataTests resumes).
     [Fact]
     public void NewGameStartsAtFirstFieldAndBattles() {
         Start(20);
@@ -33,7 +33,7 @@ public class BattleTests : GameTest {
         Assert.True(Hero.Level > 1);
     }
 
-    // Job 2: wins pay exp and money times the party's modifiers, level up, and the next battle follows; log keeps 5.
+    // Wins pay exp and money times the party's modifiers, level up, and the next battle follows; log keeps 5.
     [Fact]
     public void AutoBattlePaysWithModifiersAndGoesOn() {
         Start();
@@ -60,7 +60,7 @@ public class BattleTests : GameTest {
         Assert.True(popup == null);
     }
 
-    // Job 2: a lost battle is recorded and the next one starts by itself; all losses average to 0/h.
+    // A lost battle is recorded and the next one starts by itself; all losses average to 0/h.
     [Fact]
     public void LossIsRecordedAndBattleRestarts() {
         Start();
@@ -93,7 +93,7 @@ public class BattleTests : GameTest {
         });
     }
 
-    // Job 3: a stun skill makes its target skip turns until it ends; a buff raises allies' totals; icons come and go.
+    // A stun skill makes its target skip turns until it ends; a buff raises allies' totals; icons come and go.
     [Fact]
     public void SkillsStunAndBuffThenExpire() {
         LoadWithToughEnemies(0, 0);
@@ -154,7 +154,7 @@ public class BattleTests : GameTest {
         Assert.Contains("MoneyPerHour: 12,000/h", Screen);
     }
 
-    // Job 4: a win drops a findable equip into the inventory, saved; with 200 held it becomes enhance stones, saved.
+    // A win drops a findable equip into the inventory, saved; with 200 held it becomes enhance stones, saved.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

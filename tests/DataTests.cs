@@ -38,7 +38,7 @@ public class DataTests : GameTest {
         Assert.Equal(d, o);
     }
 
-    // Job 1 resume: every DataMgr save is read back by the load at the next start.
+    // Resume: every DataMgr save is read back by the load at the next start.
     [Fact]
     public void SavesLoadAtNextStart() {
         Start();

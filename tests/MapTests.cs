@@ -26,7 +26,7 @@ public class MapTests : GameTest {
 
     static int Count(string text, string part) => text.Split(part).Length - 1;
 
-    // Job 5: boss button, boss group at its positions, clear, bonus, auto move, map refresh, saved.
+    // Boss button, boss group at its positions, clear, bonus, auto move, map refresh, saved.
     [Fact]
     public void BossWinClearsPlaceAndMovesOn() {
         StartStrong();
@@ -101,7 +101,7 @@ public class MapTests : GameTest {
         }
     }
 
-    // Job 6: icons show current / cleared; a locked place is refused, an open field becomes the battle place.
+    // Icons show current / cleared; a locked place is refused, an open field becomes the battle place.
     [Fact]
     public void MapTravelHonoursLock() {
         StartStrong();
@@ -131,7 +131,7 @@ public class MapTests : GameTest {
         Assert.Equal(8, BattleMgr.instance.currentPlace.ID);
     }
 
-    // Job 7: the town lists players and equips; hiring and buying cost money, are saved, the hire waits outside the party.
+    // The town lists players and equips; hiring and buying cost money, are saved, the hire waits outside the party.
     [Fact]
     public void TownHireAndBuy() {
         Start();

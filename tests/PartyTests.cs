@@ -28,7 +28,7 @@ public class PartyTests : GameTest {
 
     static void Tap(string name) => Assert.True(Host.Tap(name), name);
 
-    // Job 8: the inventory's category and sort toggles filter and order the rows.
+    // The inventory's category and sort toggles filter and order the rows.
     [Fact]
     public void InventoryTogglesFilterAndSort() {
         Start();
@@ -65,7 +65,7 @@ public class PartyTests : GameTest {
         Assert.Same(l[(best + 1) % 3], Inv.FindEquips(l, InventoryManager.SortType.Power, kind)[0]);
     }
 
-    // Job 9: tapping a player shows level, job, totals and the equips it can wear, sortable; a chosen row is worn and taken off, saved.
+    // Tapping a player shows level, job, totals and the equips it can wear, sortable; a chosen row is worn and taken off, saved.
     [Fact]
     public void StatusShowsPlayerAndWearableEquips() {
         Start();
@@ -143,7 +143,7 @@ public class PartyTests : GameTest {
         Assert.Equal(-1, cap.equippedPlayerId);
     }
 
-    // Job 10: pick a player, tap a position: the party changes, power shows, it is saved and battles.
+    // Pick a player, tap a position: the party changes, power shows, it is saved and battles.
     [Fact]
     public void FormationPutsPickedPlayerInParty() {
         Start();

@@ -16,7 +16,7 @@ public class SettingTests : GameTest {
         }
     }
 
-    // Job 11: first start follows the system language; the toggle switches, saves and is kept.
+    // First start follows the system language; the toggle switches, saves and is kept.
     [Theory]
     [InlineData("ja-JP", true)]
     [InlineData("en-US", false)]
@@ -39,7 +39,7 @@ public class SettingTests : GameTest {
         Assert.Contains(jp ? "LevelUp: Level Up" : "LevelUp: レベルアップ", Out);
     }
 
-    // Job 12: rebirth refused before Chaos Place, then 5 + places past 30 and the places start over; skills levelled, saved and resumed.
+    // Rebirth refused before Chaos Place, then 5 + places past 30 and the places start over; skills levelled, saved and resumed.
     [Fact]
     public void RebirthRefusedThenGrantsPointsLevelsSkillsAndResumes() {
         Start();
@@ -76,7 +76,7 @@ public class SettingTests : GameTest {
         Assert.Equal(money + 0.2f, PM.PartyMoneyModifier, 4);
     }
 
-    // Rule: a level costs level/5 + 1 points; short points are refused with a notice, per skill.
+    // A level costs level/5 + 1 points; short points are refused with a notice, per skill.
     [Fact]
     public void SkillCostStepsEveryFiveLevelsAndShortIsRefused() {
         Start();
@@ -101,7 +101,7 @@ public class SettingTests : GameTest {
         Assert.Contains("Notice: Not enough skill points", Out);
     }
 
-    // Rule: ResetSkill returns the points spent on all levels and the modifiers fall back.
+    // ResetSkill returns the points spent on all levels and the modifiers fall back.
     [Fact]
     public void ResetSkillReturnsAllSpentPointsAndModifiersFallBack() {
         Start();
@@ -119,7 +119,7 @@ public class SettingTests : GameTest {
         Assert.Equal(0.003f * raw, PM.PartyDropModifier, 6);
     }
 
-    // Job 16: the place's BGM plays; travelling fades it out, then the next fades in to the set volume, even when a travel cuts in.
+    // The place's BGM plays; travelling fades it out, then the next fades in to the set volume, even when a travel cuts in.
     [Fact]
     public void PlaceBgmFadesOutThenNextFadesInAndVolumesReadBack() {
         Start();
