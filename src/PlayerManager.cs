@@ -50,9 +50,9 @@ public class PlayerManager : MonoBehaviour {
     }
     public float PartyDropModifierRaw {
         get {
-            float become = Party().Sum(p => p.TotalDropMod);
+            float party = Party().Sum(p => p.TotalDropMod);
             float rebirth = GameManager.instance.rebirthManager.DropUp();
-            return 1f + become + rebirth;
+            return 1f + party + rebirth;
         }
     }
 
