@@ -53,6 +53,8 @@ public class PartyTests : GameTest {
     // Power sort: ATK for weapons, HP for accessories, DEF for the rest; enhancement counts.
     [Theory]
     [InlineData(Item.Kind.Weapon, 1)]
+    [InlineData(Item.Kind.Accessory, 0)]
+    [InlineData(Item.Kind.Armor, 2)]
     public void PowerSortUsesTheKindsStat(Item.Kind kind, int best) {
         Start();
         var l = new List<Equip>();
